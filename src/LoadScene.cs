@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LoadScene : MonoBehaviour {
+
+	public string levelName;
+	
+	void OnClick() {
+		// levelName must name a scene included in the build.
+		Application.LoadLevel (levelName);
+	}
+}
