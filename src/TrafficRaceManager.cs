@@ -263,6 +263,8 @@ public class TrafficRaceManager : MonoBehaviour {
 	}
 
 	void OnPlayerLose(int code) {
+		// A crash ends the race too, so it takes the shared guard as well.
+		isAlreadyCalled = true;
 		StartCoroutine(OnPlayerLoseSequence(code));
 	}
 
