@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Keys, ids and figures shared by the scripts. The addresses and Play Games ids are placeholders.
 /// </summary>

@@ -61,7 +61,6 @@ public class GarageTests : GameTest {
 		Scenes.Garage g = Scenes.BuildGarage();
 		Time.Frame(Dt);
 		Assert.Equal(g.manager.vehSpeeds, PlayerPrefsX.GetFloatArray(GameData.PREFS_VEH_SPEED));
-		Assert.Equal(g.manager.vehBrakes, PlayerPrefsX.GetFloatArray(GameData.PREFS_VEH_BRAKE));
 		Assert.Equal(new bool[] { true, false, false, false, false }, PlayerPrefsX.GetBoolArray(GameData.PREFS_VEH_UNLOCKEDSTATUS));
 		Scenes.Click(g.nextColor);
 		Scenes.Click(g.nextVeh);

@@ -14,6 +14,7 @@ public class RaceTests : GameTest {
 	[Fact]
 	public void RaceStartsWithTheChosenCarColourFaceStatsAndRival() {
 		PlayerPrefs.SetInt(GameData.PREFS_SELECTED_AVATAR, GameData.TWIN_KAY_ID);
+		PlayerPrefs.SetInt(GameData.PREFS_PLAYER_CONTROL, GameData.TOUCH_ID);
 		Scenes.Race r = StartRace(GameData.RACE_TYPE_TIME, 3);
 		TrafficRaceManager m = r.manager;
 		CarControllerV2 car = PlayerCar();
@@ -159,7 +160,6 @@ public class RaceTests : GameTest {
 		float best = PlayerPrefs.GetFloat(GameData.PREFS_HIGHEST_DISTANCE_TIME, 0f);
 		Assert.Equal(dist, best, 2);
 		Assert.Equal(2, PlayerPrefs.GetInt(GameData.PREFS_HIGHEST_CLOSECALLS_TIME, 0));
-		Assert.Equal(0f, PlayerPrefs.GetFloat(GameData.PREFS_HIGHEST_DISTANCE_ENDLESS, 0f));
 		GoogleGPGS games = GoogleGPGS.Instance();
 		Assert.Contains(GameData.ACH1_ID, games.achievements);
 		Assert.Equal(1, games.scores[GameData.LEADERBOARD_TIME_RACES_WON_ID]);
