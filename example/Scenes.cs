@@ -26,7 +26,7 @@ public static class Scenes {
 	}
 
 	/// <summary>
-	/// The object kept across loads: VFXManager and BGMManager, each with an AudioSource.
+	/// The objects kept across loads: VFXManager and BGMManager, each with an AudioSource.
 	/// </summary>
 	public static void Persistent() {
 		VFXManager vfx = Make<VFXManager>("VFXManager");
@@ -45,7 +45,7 @@ public static class Scenes {
 
 	public class Garage {
 		public GarageManager manager;
-		public GameObject popupPanel, popupPurchase, popupNotEnough, popupAvatarChange, panelMap;
+		public GameObject popupPanel, popupPurchase, popupNotEnough;
 		public UILabel coins, price;
 		// The buttons; raceTypes[type-1] chooses that race type.
 		public GameObject nextVeh, prevVeh, nextColor, prevColor, zoom, unlock, purchaseYes, garNext;
@@ -82,7 +82,6 @@ public static class Scenes {
 		g.popupPanel = g.manager.PopupPanel = Obj("PopupPanel", ui);
 		g.popupPurchase = g.manager.PopupPurchase = Obj("PopupPurchase", g.popupPanel);
 		g.popupNotEnough = Obj("PopupNotEnough", g.popupPanel);
-		g.popupAvatarChange = Obj("PopupAvatarChange", g.popupPanel);
 		g.price = Make<UILabel>("LabelPrice", g.popupPurchase);
 		g.popupPanel.SetActive(false);
 
@@ -100,7 +99,7 @@ public static class Scenes {
 		unlock.PopupPanel = g.popupPanel;
 		unlock.PopupPurchase = g.popupPurchase;
 		unlock.PopupNotEnough = g.popupNotEnough;
-		unlock.PopupAvatarChange = g.popupAvatarChange;
+		unlock.PopupAvatarChange = Obj("PopupAvatarChange", g.popupPanel);
 		unlock.price = g.price;
 		g.unlock = unlock.gameObject;
 		g.purchaseYes = Make<PurchaseYesButton>("PurchaseYes", g.popupPurchase).gameObject;
@@ -109,17 +108,17 @@ public static class Scenes {
 		Make<InitGooglePlay>("InitGooglePlay");
 		GameObject panelRace = Obj("PanelRace", ui);
 		GameObject panelLoading = Obj("PanelLoading", ui);
-		g.panelMap = Obj("PanelMap", ui);
-		g.panelMap.SetActive(false);
+		GameObject panelMap = Obj("PanelMap", ui);
+		panelMap.SetActive(false);
 		for (int type = 1; type <= 2; type++) {
 			RaceTypeButton button = Make<RaceTypeButton>("RaceType" + type, panelRace);
 			button.raceType = type;
 			button.PanelRace = panelRace;
 			button.PanelLoading = panelLoading;
-			button.PanelMap = g.panelMap;
+			button.PanelMap = panelMap;
 			g.raceTypes[type - 1] = button.gameObject;
 		}
-		GarNextButton next = Make<GarNextButton>("GarNext", g.panelMap);
+		GarNextButton next = Make<GarNextButton>("GarNext", panelMap);
 		next.levelName = RaceLevel;
 		next.GarageManager = mngr;
 		g.garNext = next.gameObject;
