@@ -11,11 +11,14 @@ public class BGMManager : MonoBehaviour {
 	
 	/// <summary>
 	/// Built like VFXManager: the first instance becomes the static instance, and it survives scene
-	/// loads.
+	/// loads; a copy that a scene brings again is destroyed.
 	/// </summary>
 	void Awake() {
 		if (instance == null) {
 			instance = this;
+		}else if(instance != this){
+			Destroy(gameObject);
+			return;
 		}
 		DontDestroyOnLoad (this);
 	}

@@ -10,11 +10,11 @@ public class CloseCurrentScreenBackButton : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// GetKey is true on every frame the key is held, so BackEvent repeats, but showing and hiding
-	/// the same panels again has no further effect.
+	/// GetKeyDown is true only on the frame the key is pressed, so a held key does not go on to the
+	/// back handlers of the panel shown.
 	/// </summary>
 	void Update () {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             BackEvent();
         }

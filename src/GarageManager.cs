@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 /// <summary>
 /// Receives the garage buttons' messages: shows one car at a time in the chosen colour, stores the
@@ -77,7 +78,7 @@ public class GarageManager : MonoBehaviour {
 		if(PlayerPrefsX.GetBoolArray(GameData.PREFS_VEH_UNLOCKEDSTATUS)[veh.vehId-1]){
 			PlayerPrefs.SetInt(GameData.PREFS_CUR_SEL_VEH, veh.vehId);
 			Color col = colors[curCol];
-			PlayerPrefs.SetString(GameData.PREFS_CUR_SEL_COL, col.r + "," + col.g + "," + col.b);
+			PlayerPrefs.SetString(GameData.PREFS_CUR_SEL_COL, string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", col.r, col.g, col.b));
 		}
 	}
 	

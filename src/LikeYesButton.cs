@@ -32,9 +32,9 @@ public class LikeYesButton : MonoBehaviour {
 	}
 	
 	IEnumerator AddFreeCoins(){
-		// The total is read before the wait, and the reward is added to that earlier value.
-		int playerGoldEarned = PlayerPrefs.GetInt(GameData.PREFS_TOTAL_COINS,0);
+		// The total is read after the wait, so coins credited meanwhile are kept.
 		yield return new WaitForSeconds(2.0f);
+		int playerGoldEarned = PlayerPrefs.GetInt(GameData.PREFS_TOTAL_COINS,0);
 		
 		PlayerPrefs.SetInt(GameData.PREFS_TOTAL_COINS, playerGoldEarned+GameData.REWARD_FOR_LIKING);
 		labelTotCoins.text = PlayerPrefs.GetInt(GameData.PREFS_TOTAL_COINS, 0).ToString();

@@ -9,8 +9,8 @@ public class MapBackbutton : MonoBehaviour {
 	}
 
 	void Update () {
-        // Escape behaves like a click and may fire on several frames before the load completes.
-        if (Input.GetKey(KeyCode.Escape))
+        // Escape behaves like a click, once a press however long the key is held.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             BackEvent();
         }

@@ -10,7 +10,7 @@ public class ResumeButton : MonoBehaviour {
 	}
 	
 	void Update () {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             BackEvent();
         }

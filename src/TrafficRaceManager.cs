@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 public class TrafficRaceManager : MonoBehaviour {
 	public GameObject 			SceneChars;
@@ -99,10 +100,10 @@ public class TrafficRaceManager : MonoBehaviour {
 
 		// set vehicle color of the player
 		string colStr = PlayerPrefs.GetString(GameData.PREFS_CUR_SEL_COL);
-		// The saved color is expected as three comma-separated floats ("r,g,b") in the 0–1 range;
-		// alpha is always forced to 1.
+		// The saved color is expected as three comma-separated floats ("r,g,b") in the 0–1 range,
+		// with a point for the decimals whatever the device's locale; alpha is always forced to 1.
 		string[] rgb = colStr.Split(","[0]);
-		playerVeh.GetComponent<MyVehicleProp>().body.renderer.material.color = new Color(float.Parse(rgb[0]), float.Parse(rgb[1]), float.Parse(rgb[2]), 1f);
+		playerVeh.GetComponent<MyVehicleProp>().body.renderer.material.color = new Color(float.Parse(rgb[0], CultureInfo.InvariantCulture), float.Parse(rgb[1], CultureInfo.InvariantCulture), float.Parse(rgb[2], CultureInfo.InvariantCulture), 1f);
 
 		playerStartPoint = playerVeh.position;
 

@@ -17,6 +17,7 @@ public class TrafficVeh : MonoBehaviour {
 	
 	private int currentLane=1;
 	private bool isSwitching = false;
+	private bool hasSwitched;
 	public GameObject LeftIndicator;
 	public GameObject RightIndicator;
 	private bool canIncreaseAlpha;
@@ -81,10 +82,15 @@ public class TrafficVeh : MonoBehaviour {
 		}
 		
 		// StartCoroutine runs up to the first yield at once, so isSwitching is already true when
-		// SwitchLane returns. This keeps a second swerve from starting while one is running.
+		// SwitchLane returns. This keeps a second swerve from starting while one is running, and
+		// hasSwitched keeps it to one swerve until the car is out of reach again.
 		if(!isSwitching){
 			if(Vector3.Distance(transform.position, playerVeh.position)<distToReact){
-				SwitchLane();
+				if(!hasSwitched){
+					SwitchLane();
+				}
+			}else{
+				hasSwitched = false;
 			}		
 		}
 		
@@ -126,6 +132,7 @@ public class TrafficVeh : MonoBehaviour {
 	}
 	
 	IEnumerator SwitchToLane(){
+		hasSwitched = true;
 		// Edge lanes only swerve inward. Middle lanes pick 50/50, since the int Random.Range(0,2)
 		// returns 0 or 1.
 		if(currentLane==1){

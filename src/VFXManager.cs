@@ -10,13 +10,16 @@ public class VFXManager : MonoBehaviour {
 	public AudioClip coin;
 	
 	/// <summary>
-	/// Only the first instance becomes the static instance, but every instance survives scene
-	/// loads.
+	/// Only the first instance becomes the static instance and survives scene loads; a copy that a
+	/// scene brings again is destroyed.
 	/// </summary>
 	void Awake() {
 	if (instance == null) {
 			instance = this;
 
+		}else if(instance != this){
+			Destroy(gameObject);
+			return;
 		}
 		DontDestroyOnLoad (this);
 		

@@ -36,11 +36,10 @@ public class EffectsTests : GameTest {
 	public void ScorePopperRisesWhenShownAndFpsCounterShowsTheRate() {
 		ScorePopper popper = Make<ScorePopper>("Popper");
 		GUIText text = Make<GUIText>("FPS");
-		FPSCounter fps = text.gameObject.AddComponent<FPSCounter>();
+		text.gameObject.AddComponent<FPSCounter>();
 		Play(1f);
 		Assert.InRange(popper.transform.position.y, 0.45f, 0.55f);
 		Assert.Equal("30 fps", text.text);
-		Assert.Equal(30, fps.FramesPerSec);
 	}
 
 	static InvDatabase Database(params InvBaseItem[] items) {

@@ -45,15 +45,16 @@ public abstract class GameTest {
 	}
 
 	/// <summary>
-	/// From the garage to a race as a player goes: the car of that id (all unlocked), the race
-	/// type, then Next. The race scene has run its first frame.
+	/// From the garage to a race as a player goes: the car of that id (all unlocked) and colour,
+	/// the race type, then Next. The race scene has run its first frame.
 	/// </summary>
-	protected static Scenes.Race StartRace(int raceType, int vehId = 1, bool isDay = true) {
+	protected static Scenes.Race StartRace(int raceType, int vehId = 1, bool isDay = true, int color = 0) {
 		Scenes.Persistent();
 		Scenes.Garage g = Scenes.BuildGarage();
 		Time.Frame(Dt);
 		PlayerPrefsX.SetBoolArray(GameData.PREFS_VEH_UNLOCKEDSTATUS, new bool[] { true, true, true, true, true });
 		for (int i = 1; i < vehId; i++) Scenes.Click(g.nextVeh);
+		for (int i = 0; i < color; i++) Scenes.Click(g.nextColor);
 		Scenes.Click(g.raceTypes[raceType - 1]);
 		Scenes.Click(g.garNext);
 		Scenes.Race r = Scenes.BuildRace(isDay);

@@ -250,6 +250,8 @@ public class MenuTests : GameTest {
 		Assert.Equal("Menu", Application.loadedLevelName);
 		back = Make<MapBackbutton>("Back");
 		back.levelName = "Garage";
+		Time.Frame(Dt);
+		Assert.Equal("Menu", Application.loadedLevelName);
 		Click(back);
 		Assert.Equal("Garage", Application.loadedLevelName);
 	}
@@ -266,7 +268,8 @@ public class MenuTests : GameTest {
 		resume.GamePanel = game;
 		resume.PausePanel = pause;
 		Time.Frame(Dt);
-		Click(pauseButton);
+		Input.heldKeys.Add(KeyCode.Escape);
+		Play(2 * Dt);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(pause.activeSelf);
 		Assert.False(game.activeSelf);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -15,12 +16,13 @@ public class RaceTests : GameTest {
 	public void RaceStartsWithTheChosenCarColourFaceStatsAndRival() {
 		PlayerPrefs.SetInt(GameData.PREFS_SELECTED_AVATAR, GameData.TWIN_KAY_ID);
 		PlayerPrefs.SetInt(GameData.PREFS_PLAYER_CONTROL, GameData.TOUCH_ID);
-		Scenes.Race r = StartRace(GameData.RACE_TYPE_TIME, 3);
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		Scenes.Race r = StartRace(GameData.RACE_TYPE_TIME, 3, true, 1);
 		TrafficRaceManager m = r.manager;
 		CarControllerV2 car = PlayerCar();
 		MyVehicleProp prop = car.GetComponent<MyVehicleProp>();
 		Assert.Equal(3, prop.vehId);
-		Assert.Equal(new Color(1f, 0f, 0f, 1f), prop.body.renderer.material.color);
+		Assert.Equal(new Color(0f, 0.5f, 1f, 1f), prop.body.renderer.material.color);
 		Assert.Same(m.kayTexture, prop.face.renderer.material.mainTexture);
 		Assert.Same(car.transform, m.vehCam.GetComponent<CarCamera>().playerCar);
 		Assert.Same(car.transform, m.Kay.transform.parent);
@@ -32,7 +34,7 @@ public class RaceTests : GameTest {
 		Assert.False(ai.HeadLights.activeSelf);
 
 		Assert.True(m.labelTimer.gameObject.activeSelf);
-		Assert.Equal("60.00", m.labelTimer.text);
+		Assert.Equal("60,00", m.labelTimer.text);
 		Assert.Equal(180f, car.maxspeed);
 		Assert.Equal(6000f - 180f * 1.5f, car.maxEngineRPM);
 		Assert.Equal(10f - (10f - 8f), car.highspeedsteerAngleAtspeed);
@@ -223,13 +225,15 @@ public class RaceTests : GameTest {
 		Play(1.5f);
 		Transform player = PlayerCar().transform;
 		TrafficVeh veh = r.traffic.unusedTrafficVehicles[0].GetComponent<TrafficVeh>();
-		veh.transform.position = new Vector3(-9f, 0.5f, 60f);
+		veh.transform.position = new Vector3(-9f, 0.5f, 20f);
 		Play(0.3f);
 		Assert.True(veh.RightIndicator.renderer.material.color.a > 0f);
 		Assert.Equal(0f, veh.LeftIndicator.renderer.material.color.a);
 		Assert.InRange(veh.transform.localEulerAngles.y, 1f, 10f);
 		Play(2f);
 		Assert.InRange(veh.transform.position.x, -7f, -6f);
+		veh.transform.position = new Vector3(-9f, 0.5f, 50f);
+		Play(0.3f);
 		Assert.Equal(0f, veh.RightIndicator.renderer.material.color.a);
 
 		float z = veh.transform.position.z;

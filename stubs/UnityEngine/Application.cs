@@ -64,9 +64,22 @@ namespace UnityEngine {
 	public static class Input {
 		// The keys the host holds down.
 		public static readonly List<KeyCode> heldKeys = new List<KeyCode>();
+		static readonly List<KeyCode> heldBefore = new List<KeyCode>();
+		static readonly List<KeyCode> downKeys = new List<KeyCode>();
 
-		public static bool GetKey(KeyCode key) {
-			return heldKeys.Contains(key);
+		// True only on the first frame the key is held.
+		public static bool GetKeyDown(KeyCode key) {
+			return downKeys.Contains(key);
+		}
+
+		// Called by Time.Frame before the scripts run.
+		internal static void NewFrame() {
+			downKeys.Clear();
+			foreach (KeyCode k in heldKeys) {
+				if (!heldBefore.Contains(k)) downKeys.Add(k);
+			}
+			heldBefore.Clear();
+			heldBefore.AddRange(heldKeys);
 		}
 	}
 

@@ -32,6 +32,7 @@ namespace UnityEngine {
 			time += deltaTime;
 			realtimeSinceStartup += seconds;
 			frameCount++;
+			Input.NewFrame();
 			Scene.Frame();
 		}
 	}
