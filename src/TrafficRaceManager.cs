@@ -236,7 +236,7 @@ public class TrafficRaceManager : MonoBehaviour {
 
 			// Submit Top 10 Close Calls(Endless Mode)
 			int highestEndlessClose = PlayerPrefs.GetInt(GameData.PREFS_HIGHEST_CLOSECALLS_ENDLESS, 0);
-			GoogleGPGS.Instance().SubmitScore(GameData.LEADERBOARD_TOP_CLOSECALLS_ENDLESS_ID, (long)highestEndlessClose);
+			GoogleGPGS.Instance().SubmitScore(GameData.LEADERBOARD_TOP_CLOSECALLS_ENDLESS_ID, highestEndlessClose);
 
 			// Submit Top 10 Distances(Time Mode)
 			float highestTimeDist = PlayerPrefs.GetFloat(GameData.PREFS_HIGHEST_DISTANCE_TIME, 0f);
@@ -244,7 +244,7 @@ public class TrafficRaceManager : MonoBehaviour {
 
 			// Submit Top 10 Close Calls(Time Mode)
 			int highestTimeClose = PlayerPrefs.GetInt(GameData.PREFS_HIGHEST_CLOSECALLS_TIME, 0);
-			GoogleGPGS.Instance().SubmitScore(GameData.LEADERBOARD_TOP_CLOSECALLS_TIME_ID, (long)highestTimeClose);
+			GoogleGPGS.Instance().SubmitScore(GameData.LEADERBOARD_TOP_CLOSECALLS_TIME_ID, highestTimeClose);
 		}
 	}
 
@@ -399,7 +399,7 @@ public class TrafficRaceManager : MonoBehaviour {
 				
 				// Submit Top 10 Close Calls(Endless Mode)
 				int highestEndlessClose = PlayerPrefs.GetInt(GameData.PREFS_HIGHEST_CLOSECALLS_ENDLESS, 0);
-				GoogleGPGS.Instance().SubmitScore(GameData.LEADERBOARD_TOP_CLOSECALLS_ENDLESS_ID, (long)highestEndlessClose);
+				GoogleGPGS.Instance().SubmitScore(GameData.LEADERBOARD_TOP_CLOSECALLS_ENDLESS_ID, highestEndlessClose);
 				
 				// Submit Top 10 Distances(Time Mode)
 				float highestTimeDist = PlayerPrefs.GetFloat(GameData.PREFS_HIGHEST_DISTANCE_TIME, 0f);
@@ -407,7 +407,7 @@ public class TrafficRaceManager : MonoBehaviour {
 				
 				// Submit Top 10 Close Calls(Time Mode)
 				int highestTimeClose = PlayerPrefs.GetInt(GameData.PREFS_HIGHEST_CLOSECALLS_TIME, 0);
-				GoogleGPGS.Instance().SubmitScore(GameData.LEADERBOARD_TOP_CLOSECALLS_TIME_ID, (long)highestTimeClose);
+				GoogleGPGS.Instance().SubmitScore(GameData.LEADERBOARD_TOP_CLOSECALLS_TIME_ID, highestTimeClose);
 			}
 		}
 	}
