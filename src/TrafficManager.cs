@@ -99,7 +99,7 @@ public class TrafficManager : MonoBehaviour
 		int curCnt = 0;
 		foreach(int _eachVal in curRandomList){
 			
-			if(curCnt < 4){
+			if(curCnt < initMaxVehicles){
 				currentTrafficVehicles[curCnt] = trafficVehicles[_eachVal].gameObject;
 			}
 	      

@@ -43,7 +43,7 @@ public class TrafficRaceManager : MonoBehaviour {
 	private bool				isPC;
 	private float				score;
 	private int					overtakeBonus;
-	private int					playerAvId = 1;
+	private int					playerAvId = GameData.TWIN_JAY_ID;
 	public bool					isDay = true;
 
 	public UILabel				resTitle;
